@@ -21,7 +21,7 @@ public class UIButton : MonoBehaviour
 
 public class TweenAlpha : MonoBehaviour
 {
-	public float duration = 1f;
+	const float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float elapsed;
 
