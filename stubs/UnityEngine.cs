@@ -122,11 +122,10 @@ namespace UnityEngine
 		internal IEnumerable<GameObject> Tree() =>
 			new[] { this }.Concat(transform.children.ToList().SelectMany(t => t.gameObject.Tree()));
 
-		static IEnumerable<GameObject> Active() => Host.All().Where(o => o.activeInHierarchy);
-		public static GameObject Find(string name) => Active().FirstOrDefault(o => o.name == name);
+		public static GameObject Find(string name) => Host.Objects().FirstOrDefault(o => o.name == name);
 		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) => Active().FirstOrDefault(o => o.tag == tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Active().Where(o => o.tag == tag).ToArray();
+		public static GameObject FindGameObjectWithTag(string tag) => Host.Objects().FirstOrDefault(o => o.tag == tag);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Objects().Where(o => o.tag == tag).ToArray();
 	}
 
 	public class Transform : Component
