@@ -32,6 +32,9 @@ public class ClickBuyItem : MonoBehaviour {
 	/// </summary>
 	void OnClick()
 	{
+		if (PlayerPrefs.GetInt ("PlayerScore", 0) < itemPrice)
+			return;
+
 		// Giảm số lượng score
 		PlayerPrefs.SetInt ("PlayerScore", PlayerPrefs.GetInt ("PlayerScore", 0) - itemPrice);
 

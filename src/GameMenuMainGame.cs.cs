@@ -46,7 +46,7 @@ public class GameMenuMainGame : MonoBehaviour
 
     public void UpdateItemCanUse()
     {
-        if (PlayerPrefs.GetInt("TimeCount", 1) > 0)
+        if (PlayerPrefs.GetInt("BombCount", 1) > 0)
         {
             btBomb.isEnabled = true;
         }
@@ -63,6 +63,8 @@ public class GameMenuMainGame : MonoBehaviour
         {
             btStreng.isEnabled = false;
         }
+
+        btTime.isEnabled = PlayerPrefs.GetInt("TimeCount", 1) > 0;
     }
 
     void Update()
@@ -102,14 +104,17 @@ public class GameMenuMainGame : MonoBehaviour
 
     public void OnClickNextLvl()
     {
-        // The index is saved before loading so the new scene's Start reads the next level.
-        PlayerPrefs.SetInt("CurrentLv", PlayerPrefs.GetInt("CurrentLv", 0) + 1);
+        // The index is saved before loading so the new scene's Start reads the next level; after
+        // the last level it goes back to the first.
+        PlayerPrefs.SetInt("CurrentLv", (PlayerPrefs.GetInt("CurrentLv", 0) + 1) % targetScore.Length);
         Debug.Log("Next lv");
         Application.LoadLevel(2);
     }
 
     public void UseMoreTime()
     {
+        PlayerPrefs.SetInt("TimeCount", PlayerPrefs.GetInt("TimeCount", 1) - 1);
+        UpdateLblItemCount();
         manageTimeobj.AddTime();
     }
 

@@ -45,13 +45,13 @@ public class PlayerController : MonoBehaviour {
 	void WhenStrong(){
 		cdTimeStrong += Time.deltaTime;
 		// Strong lasts 5 seconds and pins speedBack at 5 every frame, overriding mass-based
-		// additions; afterwards speedBack drops to 0.
+		// additions; afterwards speedBack drops to 0 unless a catch is still being reeled in.
 		if(cdTimeStrong < 5 && isStrong){
 			speedBack = 5;
 		}else{
 			isStrong = false;
 			cdTimeStrong = 0;
-			speedBack = 0;
+			if(!isCorrect) speedBack = 0;
 		}
 	}
 	
@@ -89,7 +89,7 @@ public class PlayerController : MonoBehaviour {
 				hook.transform.position += dir * Time.deltaTime * speedGo;
 			}else if(isRanger == 2 && isCorrect){
 				objSound.StopSound();
-				if(Input.GetButtonDown("Fire1")
+				if(Input.GetButtonDown("Fire1") && hook.transform.childCount > 1
  				   && PlayerPrefs.GetInt("BombCount", 1) > 0){
 					objSound.PlaySoundOnBomb();
 					// Drops the catch by destroying the hook's second child; with isCorrect

@@ -160,6 +160,7 @@ namespace UnityEngine
 		}
 
 		public Transform GetChild(int index) => children[index];
+		public int childCount => children.Count;
 
 		public void Translate(Vector3 translation) => position += Rotate(translation);
 

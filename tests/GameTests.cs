@@ -152,6 +152,7 @@ public class GameTests
 		Assert.Equal(1, Count("sound: bomb"));
 		Assert.Null(Find("Gold3"));
 		Assert.Equal("0", Label("BombCount"));
+		Assert.False(Find("Bomb").GetComponent<UIButton>().isEnabled);
 		Assert.Equal(0, GameMenuMainGame.playerScore);
 		CastAt("Gold2", 4);
 		Type("wait 0.5", "fire", "wait 3");
@@ -195,19 +196,29 @@ public class GameTests
 		Assert.Equal("59", Label("Timer"));
 		Type("click Time", "wait 0.02");
 		Assert.Equal("79", Label("Timer"));
+		Assert.Equal("0", Label("TimeCount"));
+		Type("click Time", "wait 0.02");
+		Assert.Contains("Time is disabled", output.ToString());
+		Assert.Equal("79", Label("Timer"));
 	}
 
 	[Fact]
 	public void StrengthHoldsTheReelAtFiveAndIsDisabledAtNone()
 	{
-		Type("click Play", "wait 0.1", "click Streng", "click Streng");
-		Assert.Contains("Streng is disabled", output.ToString());
-		Assert.Equal("0", Label("StrengCount"));
+		PlayerPrefs.SetInt("StrengCount", 2);
+		Type("click Play", "wait 0.1", "click Streng");
 		CastAt("Gold3", 4);
 		Type("wait 0.4");
 		Assert.InRange(ReelSpeed(), 4.9f, 5.1f);
 		Type("wait 5");
 		Assert.False(PlayerController.isStrong);
+		// The second item runs out while Gold2 is reeled in, which still comes in.
+		Type("click Streng", "click Streng", "wait 4.5");
+		Assert.Contains("Streng is disabled", output.ToString());
+		Assert.Equal("0", Label("StrengCount"));
+		CastAt("Gold2", 4);
+		Type("wait 2");
+		Assert.Null(Find("Gold2"));
 	}
 
 	[Fact]
@@ -235,10 +246,7 @@ public class GameTests
 	public void NextReplayAndBackLoadTheirLevelsAndSetTheSavedOnes()
 	{
 		PlayerPrefs.SetInt("CurrentLv", 1);
-		PlayerPrefs.SetInt("PlayerScore", 500);
-		Type("click Play", "wait 61", "click Next");
-		Assert.Equal("Shop", Application.loadedLevelName);
-		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLv", 0));
+		PlayerPrefs.SetInt("PlayerScore", 300);
 		Type("click Play", "wait 61", "click Replay");
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("CurrentLv", 1) + PlayerPrefs.GetInt("PlayerScore", 1));
@@ -248,6 +256,14 @@ public class GameTests
 		Type("click Back");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("CurrentLv", 1) + PlayerPrefs.GetInt("PlayerScore", 1));
+		// Next after the last level goes back to the first.
+		PlayerPrefs.SetInt("CurrentLv", 2);
+		PlayerPrefs.SetInt("PlayerScore", 900);
+		Type("click Play", "wait 61", "click Next");
+		Assert.Equal("Shop", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("CurrentLv", 1));
+		Type("click Play", "wait 0.1");
+		Assert.NotNull(Find("Map0"));
 	}
 
 	[Fact]
@@ -264,6 +280,10 @@ public class GameTests
 		Assert.Null(Find("Item" + shown[0]));
 		Assert.Equal(2, PlayerPrefs.GetInt(shown[0] + "Count", 1));
 		Assert.Contains("sound: buy", output.ToString());
+		PlayerPrefs.SetInt("PlayerScore", 99);
+		Type("click Buy" + shown[1]);
+		Assert.NotNull(Find("Item" + shown[1]));
+		Assert.Equal(99, PlayerPrefs.GetInt("PlayerScore", 0));
 	}
 
 	[Fact]
