@@ -246,7 +246,10 @@ public class GameTests
 	public void NextReplayAndBackLoadTheirLevelsAndSetTheSavedOnes()
 	{
 		PlayerPrefs.SetInt("CurrentLv", 1);
-		PlayerPrefs.SetInt("PlayerScore", 300);
+		PlayerPrefs.SetInt("PlayerScore", 500);
+		Type("click Play", "wait 61", "click Next");
+		Assert.Equal("Shop", Application.loadedLevelName);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLv", 0));
 		Type("click Play", "wait 61", "click Replay");
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("CurrentLv", 1) + PlayerPrefs.GetInt("PlayerScore", 1));
