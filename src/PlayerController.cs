@@ -10,7 +10,7 @@ public class PlayerController : MonoBehaviour {
 	/// <summary>
 	/// Hook phase: 0 idle and swinging, 1 travelling out, 2 coming back.
 	/// </summary>
-	int isRanger = 0;
+	int hookPhase = 0;
 	float distance;
 	Vector3 dir;
 	public GameObject target;
@@ -27,7 +27,7 @@ public class PlayerController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		dir = hook.transform.position - transform.position;
-		isRanger = 0;
+		hookPhase = 0;
 		isStrong = false;
 		cdTimeStrong = 0;
 		isBack = false;
@@ -63,31 +63,31 @@ public class PlayerController : MonoBehaviour {
 				isBack = false;
 				dir = hook.transform.position - transform.position;
 				dir = dir.normalized;
-				isRanger = 1;
+				hookPhase = 1;
 			}
 		}else{
 			distance = Vector3.Distance(transform.position, hook.transform.position);
 			if(!isCorrect){
 				// A miss turns back once the hook is more than 10 units away.
-				if(distance > 10f && isRanger != 2) {
+				if(distance > 10f && hookPhase != 2) {
 					objSound.StopSound();
-					isRanger = 2;
+					hookPhase = 2;
 					dir = -dir;
 					isBack = true;
 				}
 			}else{
 				// A catch reverses direction immediately, only once per cast.
-				if(isRanger != 2){
+				if(hookPhase != 2){
 					dir = -dir;
-					isRanger = 2;
+					hookPhase = 2;
 				}
 			}
 
-			if(isRanger == 1){
+			if(hookPhase == 1){
 				hook.transform.position += dir * Time.deltaTime * speedGo;
-			}else if(isRanger ==2 && !isCorrect){
+			}else if(hookPhase ==2 && !isCorrect){
 				hook.transform.position += dir * Time.deltaTime * speedGo;
-			}else if(isRanger == 2 && isCorrect){
+			}else if(hookPhase == 2 && isCorrect){
 				objSound.StopSound();
 				if(Input.GetButtonDown("Fire1") && hook.transform.childCount > 1
  				   && PlayerPrefs.GetInt("BombCount", 1) > 0){
@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour {
 					// Drops the catch by destroying the hook's second child; with isCorrect
 					// cleared the hook returns at speedGo.
 					Destroy(hook.gameObject.transform.GetChild(1).gameObject);
-					isRanger = 2;
+					hookPhase = 2;
 					isCorrect = false;
 					PlayerPrefs.SetInt("BombCount", PlayerPrefs.GetInt("BombCount", 1) - 1);
 					objMenu.UpdateLblItemCount();
@@ -109,7 +109,7 @@ public class PlayerController : MonoBehaviour {
 			// the player.
 			if(distance < 1 && dir.y > 0){
 				objSound.StopSound();
-				isRanger = 0;
+				hookPhase = 0;
 				isHook = false;
 				isCorrect = false;
 				
